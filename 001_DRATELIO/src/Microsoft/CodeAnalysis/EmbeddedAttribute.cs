@@ -1,0 +1,11 @@
+using System;
+
+namespace Microsoft.CodeAnalysis
+{
+    /// <summary>
+    /// Indicates that the attributed type is to be embedded in consuming assemblies.
+    /// </summary>
+    internal sealed class EmbeddedAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Valdatix.Companion.BlazorLibrary.Dialogs;
+
+public partial class AboutDialog
+    : AboutDialogBase
+{
+}

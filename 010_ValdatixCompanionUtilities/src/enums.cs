@@ -1,0 +1,54 @@
+namespace Valdatix.Companion.Utilities
+{
+    /// <summary>
+    /// Allows to use enums as dialogs buttons
+    /// </summary>
+    public enum DialogButton
+    {
+        /// <summary>
+        /// Only OK button
+        /// </summary>
+        Ok,
+
+        /// <summary>
+        /// OK and cancel buttons
+        /// </summary>
+        OkCancel,
+
+        /// <summary>
+        /// Yes and No buttons
+        /// </summary>
+        YesNo,
+
+        /// <summary>
+        /// Yes, no and cancel buttons
+        /// </summary>
+        YesNoCancel,
+    }
+
+    /// <summary>
+    /// Allows to use enums as dialog results
+    /// </summary>
+    public enum DialogResult
+    {
+        /// <summary>
+        /// OK button was pressed
+        /// </summary>
+        Ok,
+
+        /// <summary>
+        /// Cancel button was pressed
+        /// </summary>
+        Cancel,
+
+        /// <summary>
+        /// Yes button was pressed
+        /// </summary>
+        Yes,
+
+        /// <summary>
+        /// No button was selected
+        /// </summary>
+        No,
+    }
+}
