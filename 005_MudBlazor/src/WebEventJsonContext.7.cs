@@ -518,6 +518,64 @@ namespace MudBlazor
         }
 
         /// <summary>
+        /// Returns the metadata of a type this context holds, or null for any other type.
+        /// </summary>
+        public override JsonTypeInfo? GetTypeInfo(Type type)
+        {
+            if (type == typeof(EventArgs))
+                return EventArgs;
+            if (type == typeof(Microsoft.AspNetCore.Components.ChangeEventArgs))
+                return ChangeEventArgs;
+            if (type == typeof(ClipboardEventArgs))
+                return ClipboardEventArgs;
+            if (type == typeof(DragEventArgs))
+                return DragEventArgs;
+            if (type == typeof(Microsoft.AspNetCore.Components.Web.ErrorEventArgs))
+                return ErrorEventArgs;
+            if (type == typeof(FocusEventArgs))
+                return FocusEventArgs;
+            if (type == typeof(KeyboardEventArgs))
+                return KeyboardEventArgs;
+            if (type == typeof(MouseEventArgs))
+                return MouseEventArgs;
+            if (type == typeof(PointerEventArgs))
+                return PointerEventArgs;
+            if (type == typeof(ProgressEventArgs))
+                return ProgressEventArgs;
+            if (type == typeof(TouchEventArgs))
+                return TouchEventArgs;
+            if (type == typeof(WheelEventArgs))
+                return WheelEventArgs;
+            if (type == typeof(TouchPoint))
+                return TouchPoint;
+            if (type == typeof(TouchPoint[]))
+                return TouchPointArray;
+            if (type == typeof(DataTransfer))
+                return DataTransfer;
+            if (type == typeof(DataTransferItem))
+                return DataTransferItem;
+            if (type == typeof(DataTransferItem[]))
+                return DataTransferItemArray;
+            if (type == typeof(bool))
+                return Boolean;
+            if (type == typeof(double))
+                return Double;
+            if (type == typeof(int))
+                return Int32;
+            if (type == typeof(long))
+                return Int64;
+            if (type == typeof(object))
+                return Object;
+            if (type == typeof(float))
+                return Single;
+            if (type == typeof(string))
+                return String;
+            if (type == typeof(string[]))
+                return StringArray;
+            return null;
+        }
+
+        /// <summary>
         /// Looks for a converter the user registered in Options.Converters for the given type. The
         /// first converter in list order whose CanConvert returns true wins, so registration order
         /// decides between overlapping converters. Returns null when no registered converter claims

@@ -43,7 +43,7 @@ namespace DRATELIO.Common.AutoUpdate.Common.Utils
             return new HttpRequestMessage()
             {
                 Method = HttpMethod.Get,
-                RequestUri = new("https://atlas.microsoft.com/geolocation/ip/json?subscription-key=" + m_subscriptionKey + "&api-version=1.0&ip=" + ipAddress)
+                RequestUri = new(new Uri(BaseAddress ?? new Uri("https://atlas.microsoft.com/"), "geolocation/ip/json") + "?subscription-key=" + m_subscriptionKey + "&api-version=1.0&ip=" + ipAddress)
             };
         }
 

@@ -95,11 +95,11 @@ namespace DRATELIO.Common.AutoUpdateService
             ExceptionOccurred?.Invoke(this, thrownException);
         }
 
-        private static HttpRequestMessage GetRequest(
+        private HttpRequestMessage GetRequest(
             string endpoint,
             string stringContent)
         {
-            return new HttpRequestMessage(HttpMethod.Post, $"https://update-service.example/{endpoint}")
+            return new HttpRequestMessage(HttpMethod.Post, new Uri(BaseAddress ?? new Uri("https://update-service.example/"), endpoint))
             {
                 Headers = { { "ApiKey", m_apiKey } },
                 Content = new StringContent(stringContent, Encoding.UTF8, "application/json")

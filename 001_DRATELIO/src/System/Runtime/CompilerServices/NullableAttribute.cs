@@ -30,5 +30,10 @@ namespace System.Runtime.CompilerServices
         /// <see langword="notnull"/>, or <see langword="oblivious"/>.
         /// </param>
         public NullableAttribute(byte[] flags) => NullableFlags = flags;
+
+        /// <summary>
+        /// The nullable state of the type and each of its type arguments, in order.
+        /// </summary>
+        public readonly byte[] NullableFlags;
     }
 }

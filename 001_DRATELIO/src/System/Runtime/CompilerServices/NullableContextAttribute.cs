@@ -19,5 +19,10 @@ namespace System.Runtime.CompilerServices
         /// Specifies the null state of any reference-type values or expressions for the attributed program construct.
         /// </param>
         public NullableContextAttribute(byte flag) => Flag = flag;
+
+        /// <summary>
+        /// The nullable state that applies to the program construct.
+        /// </summary>
+        public readonly byte Flag;
     }
 }
