@@ -39,7 +39,7 @@ public class AbrBuilder : BuilderBase<IAbrBuilder, IAbrMeasurements>, IAbrBuilde
     {
         // Needs at least one non-null entry and a record holding AbrMeasurements; an all-null
         // array keeps the previous list and only logs a warning.
-        if (abrItems != null && abrItems.Any(abr => abr != null) && TestData.Get<IAbrMeasurements>() is AbrMeasurements measurements)
+        if (abrItems != null && abrItems.Any(abr => abr != null) && TestData?.Get<IAbrMeasurements>() is AbrMeasurements measurements)
         {
             // Null entries are dropped, so the stored array can be shorter than the input.
             measurements.AuditoryBrainstemResponseList = abrItems.Where(abr => abr != null).ToArray();

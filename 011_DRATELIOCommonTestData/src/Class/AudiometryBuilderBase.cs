@@ -35,7 +35,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     {
         // Unlike AddAbrItems, an empty array is accepted and clears the list; only null or a
         // missing AudiometryMeasurements logs a warning.
-        if (toneAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (toneAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             // An empty array is stored as passed, without a copy; a non-empty one is copied with
             // null entries removed. The same rule applies to the lists below.
@@ -58,7 +58,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddSpeechAudiometryItems(Speech[]? speechAudiometryItems)
     {
-        if (speechAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (speechAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.SpeechAudiometryList = speechAudiometryItems.Any() ? speechAudiometryItems.Where(speech => speech != null).ToArray() : speechAudiometryItems;
 
@@ -76,7 +76,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddSinAudiometryItems(Sin[]? sinAudiometryItems)
     {
-        if (sinAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (sinAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             // An array of only nulls becomes an empty array rather than being rejected.
             measurements.SinAudiometryList = sinAudiometryItems.Any() ? sinAudiometryItems.Where(sin => sin != null).ToArray() : sinAudiometryItems;
@@ -95,7 +95,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddQuickSinAudiometryItems(QuickSin[]? quickSinAudiometryItems)
     {
-        if (quickSinAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (quickSinAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             // The warning below uses the same label as the sin list.
             measurements.QuickSinAudiometryList = quickSinAudiometryItems.Any() ? quickSinAudiometryItems.Where(quickSin => quickSin != null).ToArray() : quickSinAudiometryItems;
@@ -114,7 +114,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddSisiAudiometryItems(Sisi[]? sisiAudiometryItems)
     {
-        if (sisiAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (sisiAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.SisiAudiometryList = sisiAudiometryItems.Any() ? sisiAudiometryItems.Where(sisi => sisi != null).ToArray() : sisiAudiometryItems;
 
@@ -132,7 +132,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddAblbAudiometryItems(Ablb[]? ablbAudiometryItems)
     {
-        if (ablbAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (ablbAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.AblbAudiometryList = ablbAudiometryItems.Any() ? ablbAudiometryItems.Where(ablb => ablb != null).ToArray() : ablbAudiometryItems;
 
@@ -150,7 +150,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddMlbAudiometryItems(Mlb[]? mlbAudiometryItems)
     {
-        if (mlbAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (mlbAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.MlbAudiometryList = mlbAudiometryItems.Any() ? mlbAudiometryItems.Where(mlb => mlb != null).ToArray() : mlbAudiometryItems;
 
@@ -168,7 +168,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddToneDecayAudiometryItems(ToneDecay[]? toneDecayAudiometryItems)
     {
-        if (toneDecayAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (toneDecayAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.ToneDecayAudiometryList = toneDecayAudiometryItems.Any() ? toneDecayAudiometryItems.Where(toneDecay => toneDecay != null).ToArray() : toneDecayAudiometryItems;
 
@@ -186,7 +186,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     /// <inheritdoc />
     public IAudiometryBuilder AddLangenbeckAudiometryItems(Langenbeck[]? langenbeckAudiometryItems)
     {
-        if (langenbeckAudiometryItems != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (langenbeckAudiometryItems != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.LangenbeckAudiometryList = langenbeckAudiometryItems.Any() ? langenbeckAudiometryItems.Where(langenbeck => langenbeck != null).ToArray() : langenbeckAudiometryItems;
 
@@ -205,7 +205,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     public IAudiometryBuilder AddPureToneAverages(PureToneAverages? pureToneAverages)
     {
         // Unlike the item lists, this does not rebuild the record name.
-        if (pureToneAverages != null && TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (pureToneAverages != null && TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.PureToneAverages = pureToneAverages;
         }
@@ -223,7 +223,7 @@ public abstract class AudiometryBuilderBase<TBuilder> : BuilderBase<TBuilder, IA
     {
         // Null is accepted on purpose and clears any earlier hearing protection; only a missing
         // AudiometryMeasurements logs a warning.
-        if (TestData.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
+        if (TestData?.Get<IAudiometryMeasurements>() is AudiometryMeasurements measurements)
         {
             measurements.HearingProtection = hearingProtection;
         }

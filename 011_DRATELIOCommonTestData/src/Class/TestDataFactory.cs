@@ -158,9 +158,11 @@ namespace DRATELIO.Common.TestData.Class
         return null;
       }
 
-      // Only the root tag text is searched, not the whole document. The index must be above 0, so
-      // a match at position 0 does not count.
-      int measurementsIndex = root.IndexOf("<Measurements", System.StringComparison.Ordinal);
+      // The Measurements start tag names the kind of record (its xsi:type): root is extended up to
+      // the end of that tag, so the markers below are searched in that tag only. The index must be
+      // above 0, so a match at position 0 does not count.
+      int measurementsIndex = xml.IndexOf("<Measurements", System.StringComparison.Ordinal);
+      root = measurementsIndex > 0 ? xml.Substring(0, measurementsIndex) + new string(xml.Skip(measurementsIndex).TakeWhile(c => '>' != c).ToArray()) : root;
 
       if (measurementsIndex > 0)
       {

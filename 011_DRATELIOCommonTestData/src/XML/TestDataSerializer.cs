@@ -129,9 +129,9 @@ namespace DRATELIO.Common.TestData.XML
         {
             var document = XmlDocumentFactory.Create(xmlTestData);
 
-            // A failed or empty deserialization still yields an object, so
+            // A failed or empty deserialization still yields an (empty) object of T, so
             // HandleUnsignedInformation can always be called.
-            var testSession = XmlStringToTestData(xmlTestData) ?? (T)(object)TestDataFactory.GetNull();
+            var testSession = XmlStringToTestData(xmlTestData) ?? Activator.CreateInstance<T>();
 
             var isMacOs = RuntimeInformation.IsOSPlatform(OSPlatform.Create("OSX"));
             // On macOS the signature is never checked and the data is always treated as unsigned.

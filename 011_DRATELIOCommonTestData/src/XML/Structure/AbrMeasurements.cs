@@ -12,6 +12,7 @@ namespace DRATELIO.Common.TestData.XML.Structure
 	/// Aggregates ABR results; every derived value is computed from AuditoryBrainstemResponseList
 	/// on each read.
 	/// </summary>
+	[XmlType("AbrSequence")]
 	public class AbrMeasurements : Measurements, IAbrMeasurements
 	{
 		public AbrMeasurements() { }

@@ -11,6 +11,7 @@ namespace DRATELIO.Common.TestData.XML.Structure;
 /// <summary>
 /// Defines the audiometry data stored in xml files.
 /// </summary>
+[XmlType("AudiogramMeasurements")]
 public class AudiometryMeasurements : Measurements, IAudiometryMeasurements, IMeasurements
 {
     /// <summary>

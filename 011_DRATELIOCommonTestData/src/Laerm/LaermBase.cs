@@ -1,0 +1,8 @@
+namespace DRATELIO.Common.TestData.Laerm;
+
+/// <summary>
+/// Noise (Laerm) measurement data.
+/// </summary>
+public class LaermBase
+{
+}

@@ -1,0 +1,8 @@
+namespace DRATELIO.Common.TestData.Oae;
+
+/// <summary>
+/// Otoacoustic emission result.
+/// </summary>
+public class OtoacousticEmission
+{
+}
