@@ -1,5 +1,6 @@
 using Valdatix.Companion.Declarations.Attributes;
 using Valdatix.Companion.Declarations.Class;
+using Valdatix.Companion.Declarations.Models;
 using System;
 using System.ComponentModel.DataAnnotations;
 

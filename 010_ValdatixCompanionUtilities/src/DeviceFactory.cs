@@ -23,9 +23,9 @@ public static class DeviceFactory
         {
             switch (transferType)
             {
-                case TransferType.Wifi when networkInterface is null:
+                case TransferType.Ftp when networkInterface is null:
                     return deviceList;
-                case TransferType.Wifi:
+                case TransferType.Ftp:
                 {
                     switch (searchIdentifier)
                     {

@@ -12,7 +12,8 @@ public static class DialogServiceExtensions
         { DialogButton.Ok, new[] { Strings.Common_Ok } },
         { DialogButton.OkCancel, new[] { Strings.Common_Ok, Strings.Common_Cancel } },
         { DialogButton.YesNo, new[] { Strings.Common_Yes, Strings.Common_No } },
-        { DialogButton.YesNoCancel, new[] { Strings.Common_Yes, Strings.Common_No, Strings.Common_Cancel } }
+        { DialogButton.YesNoCancel, new[] { Strings.Common_Yes, Strings.Common_No, Strings.Common_Cancel } },
+        { DialogButton.Save, new[] { Strings.Common_Save, Strings.Common_Cancel } }
     };
 
     private static readonly IDictionary<string, DialogResult> m_resultsDictionary = new Dictionary<string, DialogResult>()
@@ -21,6 +22,7 @@ public static class DialogServiceExtensions
         { Strings.Common_Cancel, DialogResult.Cancel },
         { Strings.Common_Yes, DialogResult.Yes },
         { Strings.Common_No, DialogResult.No },
+        { Strings.Common_Save, DialogResult.Save },
     };
 
     public static async Task<DialogResult> AskAsync(this IMatDialogService dialogService, string message, DialogButton buttons)

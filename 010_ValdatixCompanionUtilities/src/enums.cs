@@ -24,6 +24,11 @@ namespace Valdatix.Companion.Utilities
         /// Yes, no and cancel buttons
         /// </summary>
         YesNoCancel,
+
+        /// <summary>
+        /// Save and cancel buttons
+        /// </summary>
+        Save,
     }
 
     /// <summary>
@@ -50,5 +55,10 @@ namespace Valdatix.Companion.Utilities
         /// No button was selected
         /// </summary>
         No,
+
+        /// <summary>
+        /// Save button was pressed
+        /// </summary>
+        Save,
     }
 }

@@ -42,9 +42,9 @@ namespace Valdatix.Companion.Declarations.Models
 
             var str = exceptionOccurred ? string.Empty : Encoding.UTF8.GetString(data);
 
-            // Only the exact content "remote" means remote ownership. Any other content, or a
-            // failed read, counts as Local.
-            return str.Equals("remote") ? FileOwner.Remote : FileOwner.Local;
+            // Only the exact content "remote" means this app (Desktop) owns the lock. Any other content, or a
+            // failed read, counts as Mobile.
+            return str.Equals("remote") ? FileOwner.Desktop : FileOwner.Mobile;
         }
 
         public virtual async Task<bool> Lock()

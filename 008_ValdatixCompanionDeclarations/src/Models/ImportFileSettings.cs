@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Runtime.Serialization;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using Valdatix.Companion.Declarations.Class;
 
 namespace Valdatix.Companion.Declarations.Models
@@ -95,6 +95,25 @@ namespace Valdatix.Companion.Declarations.Models
         }
 
         #endregion
+
+        /// <summary>
+        /// A new instance with the same values, so edits to it leave this one untouched.
+        /// </summary>
+        public ImportFileSettings Copy()
+        {
+            return new ImportFileSettings
+            {
+                Separator = Separator,
+                Sheet = Sheet,
+                HeaderRow = HeaderRow,
+                DateTimeFormat = DateTimeFormat,
+                IdColumn = IdColumn,
+                NameColumn = NameColumn,
+                FirstNameColumn = FirstNameColumn,
+                DateOfBirthColumn = DateOfBirthColumn,
+                OtherInfoColumn = OtherInfoColumn
+            };
+        }
 
         #region Static methods
 

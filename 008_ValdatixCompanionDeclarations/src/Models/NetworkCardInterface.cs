@@ -1,6 +1,7 @@
 using Valdatix.Companion.Declarations.Interfaces;
 using System.Collections.Generic;
 using System.Net;
+using IPNetwork = System.Net.IPNetwork2;
 
 namespace Valdatix.Companion.Declarations.Models
 {

@@ -55,17 +55,17 @@ namespace Valdatix.Companion.Declarations.Models
         [JsonIgnore]
         public ScreeningResultEnum? SupplementaryScreeningResult => ScreeningResult is null || ThresholdTestResult is null || HasNotScreenedMeasurement
             ? null
-            : ScreeningResult == ScreeningResultEnum.Unsuccessful && ThresholdTestResult == ScreeningResultEnum.Successful
+            : ScreeningResult == ScreeningResultEnum.Fail && ThresholdTestResult == ScreeningResultEnum.Pass
                 ? null
                 : ScreeningResult;
 
         /// <summary>
         /// Set only for the one pair that SupplementaryScreeningResult suppresses: screening
-        /// Unsuccessful and threshold Successful. It then carries the threshold result, so at most
+        /// Fail and threshold Pass. It then carries the threshold result, so at most
         /// one of the two supplementary values names that pair.
         /// </summary>
         [JsonIgnore]
-        public ScreeningResultEnum? SupplementaryThresholdTestResult => ScreeningResult == ScreeningResultEnum.Unsuccessful && ThresholdTestResult == ScreeningResultEnum.Successful
+        public ScreeningResultEnum? SupplementaryThresholdTestResult => ScreeningResult == ScreeningResultEnum.Fail && ThresholdTestResult == ScreeningResultEnum.Pass
             ? ThresholdTestResult
             : null;
 
@@ -79,7 +79,7 @@ namespace Valdatix.Companion.Declarations.Models
             ? ScreeningResult
             : ScreeningResult is null
                 ? ThresholdTestResult
-                : ScreeningResult == ScreeningResultEnum.Unsuccessful && ThresholdTestResult == ScreeningResultEnum.Successful
+                : ScreeningResult == ScreeningResultEnum.Fail && ThresholdTestResult == ScreeningResultEnum.Pass
                     ? ScreeningResult
                     : ThresholdTestResult;
 
