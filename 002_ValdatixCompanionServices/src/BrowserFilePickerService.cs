@@ -19,9 +19,9 @@ public class BrowserFilePickerService : IFilePickerService
     public Task<string?> PickSaveFileAsync(FileFormat[] fileFormats, FileFormat preferredFormat,
         string? defaultPath = null)
     {
-        // A null or empty format list yields null, as if the user cancelled. An Unknown preferred
+        // A null or empty format list yields null, as if the user cancelled. A None preferred
         // format falls back to the first listed format.
-        return Task.FromResult(fileFormats != null && fileFormats.Any() ? GetSaveFile(preferredFormat == FileFormat.Unknown ?
+        return Task.FromResult(fileFormats != null && fileFormats.Any() ? GetSaveFile(preferredFormat == FileFormat.None ?
             fileFormats.First() : preferredFormat) : null);
     }
 
@@ -35,7 +35,7 @@ public class BrowserFilePickerService : IFilePickerService
     {
         // Runs on the thread pool, so an unsupported format surfaces as a faulted task rather than
         // a synchronous throw.
-        return Task.Run(() => fileFormats != null && fileFormats.Any() ? GetOpenFile(preferredFormat == FileFormat.Unknown ?
+        return Task.Run(() => fileFormats != null && fileFormats.Any() ? GetOpenFile(preferredFormat == FileFormat.None ?
             fileFormats.First() : preferredFormat) : null);
     }
 

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using DRATELIO.Common.Logging.Interface;
 using Valdatix.Companion.Declarations;
 using Valdatix.Companion.Declarations.Enums;
@@ -68,7 +68,7 @@ public class DeviceService : ObservableObject, IDeviceService
         }
         TransferType = transferType;
         NetworkInterfaces = GetNetworkInterfaces();
-        // The first interface is picked automatically; for BearerIncremental the list is empty, so
+        // The first interface is picked automatically; for Usb the list is empty, so
         // this sets null.
         SetNetworkInterface(NetworkInterfaces.FirstOrDefault());
     }
@@ -148,7 +148,7 @@ public class DeviceService : ObservableObject, IDeviceService
 
     private List<NetworkCardInterface> GetNetworkInterfaces()
     {
-        if (TransferType == TransferType.BearerIncremental)
+        if (TransferType == TransferType.Usb)
         {
             return new List<NetworkCardInterface>();
         }

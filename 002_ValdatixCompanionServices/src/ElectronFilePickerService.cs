@@ -76,7 +76,7 @@ public class ElectronFilePickerService : IFilePickerService
 
     /// <summary>
     /// The preferred format's filter comes first so the dialog selects it by default. The others
-    /// follow in order, skipping duplicates and Unknown. For example, Excel preferred with [Csv,
+    /// follow in order, skipping duplicates and None. For example, Excel preferred with [Csv,
     /// Excel] gives [Excel, Csv].
     /// </summary>
     private static FileFilter[] CreateFilters(FileFormat[] formats, FileFormat format)
@@ -99,13 +99,13 @@ public class ElectronFilePickerService : IFilePickerService
         }
 
         var list = new List<FileFilter>();
-        if (format != FileFormat.Unknown)
+        if (format != FileFormat.None)
         {
             list.Add(ToFileFilter(format));
         }
         foreach (var fileFormat in formats)
         {
-            if (fileFormat != format && fileFormat != FileFormat.Unknown)
+            if (fileFormat != format && fileFormat != FileFormat.None)
             {
                 list.Add(ToFileFilter(fileFormat));
             }

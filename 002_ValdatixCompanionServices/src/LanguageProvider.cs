@@ -19,11 +19,11 @@ namespace Valdatix.Companion.Services
 
         /// <summary>
         /// Prefers the language whose country code matches the installed UI culture name and falls
-        /// back to en_GB, so First throws if the enum has no en_GB member.
+        /// back to English, so First throws if the enum has no English member.
         /// </summary>
         public static LanguageItem DefaultLanguage =>
             Languages.FirstOrDefault(l => l.CountryCode == GetInstalledUICultureName()) ??
-            Languages.First(l => l.Language == Language.en_GB);
+            Languages.First(l => l.Language == Language.English);
 
         private static string GetInstalledUICultureName()
         {

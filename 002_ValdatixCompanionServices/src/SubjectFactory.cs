@@ -67,7 +67,8 @@ namespace Valdatix.Companion.Services
             var cell = row.GetCell(index.Value);
             try
             {
-                return cell.DateCellValue;
+                if (cell.DateCellValue is DateTime date)
+                    return date;
             }
             catch
             {

@@ -1,6 +1,6 @@
 using System;
 using DRATELIO.Common.AutoUpdate.Common.Models;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace Valdatix.Companion.Services.Updates
 {

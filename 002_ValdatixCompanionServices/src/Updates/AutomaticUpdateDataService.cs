@@ -1,6 +1,6 @@
 using DRATELIO.Common.AutoUpdate.Common.Models;
 using DRATELIO.Common.Logging.Interface;
-using Microsoft.Toolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.ComponentModel;
 using Valdatix.Companion.Utilities;
 
 namespace Valdatix.Companion.Services.Updates
