@@ -1,12 +1,9 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using MatBlazor;
-using Valdatix.Companion.Services.Dialogs;
 using Valdatix.Companion.Services.Updates;
 using Valdatix.Companion.Translations;
 using Valdatix.Companion.Utilities;
-using AutoUpdate.Common;
-using Logging;
 
 namespace Valdatix.Companion.BlazorLibrary
 {

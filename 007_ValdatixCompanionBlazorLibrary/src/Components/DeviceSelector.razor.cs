@@ -122,7 +122,7 @@ namespace Valdatix.Companion.BlazorLibrary.Components
                     DialogService.AlertAsync(errorMessage);
                 }))
                 {
-                    Toaster.Add(Translations.Strings.DeviceUpload_SuccessMessage);
+                    Toaster.Add(string.Format(Translations.Strings.DeviceUpload_SuccessMessage, subjects.Length));
                     // The event value is the number of subjects sent.
                     Tracker.TrackEvent("UPLOAD", $"{DeviceService.Device.TransferType}", null, subjects.Length);
                 }
@@ -233,7 +233,7 @@ namespace Valdatix.Companion.BlazorLibrary.Components
                     // Confirmation is asked only when a local list exists, and any answer but Save
                     // keeps it. In that case exportPath is still set, so the notice below is shown
                     // anyway.
-                    if (SubjectService.GetSubjects().Any() && await DialogService.AskAsync(Translations.Strings.DeviceDownload_SuccessMessage, DialogButton.Save) != DialogResult.Save)
+                    if (SubjectService.GetSubjects().Any() && await DialogService.AskAsync(string.Format(Translations.Strings.DeviceDownload_SuccessMessage, subjects.Length), DialogButton.Save) != DialogResult.Save)
                     {
                         return;
                     }
@@ -296,10 +296,10 @@ namespace Valdatix.Companion.BlazorLibrary.Components
 
             switch (serialNumberFileOwner)
             {
-                case FileOwner.OtherDevice:
+                case FileOwner.Mobile:
                     await DialogService.AlertAsync(Translations.Strings.DeviceTransfer_ErrorMessage_DeviceIsInUse);
                     return false;
-                case FileOwner.SameDevice:
+                case FileOwner.Desktop:
                     return true;
             }
             return true;

@@ -34,3 +34,8 @@ public class AboutDialogBase : DialogBase
         "NPOI"
     };
 }
+
+public partial class AboutDialog
+    : AboutDialogBase
+{
+}

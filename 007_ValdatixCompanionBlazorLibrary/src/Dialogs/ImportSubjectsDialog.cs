@@ -68,7 +68,7 @@ namespace Valdatix.Companion.BlazorLibrary.Dialogs
                                     // shown, depending on FileFormat. For any other format value
                                     // neither is rendered, but header row and date format still
                                     // are.
-                                    if (FileFormat == FileFormat.CSV)
+                                    if (FileFormat == FileFormat.Csv)
                                     {
                                         __builder6.OpenComponent<global::MatBlazor.MatTextField<string>>(26);
                                         __builder6.AddAttribute(27, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Strings.ImportSubjectsView_Options_Label_Separator));
@@ -84,7 +84,7 @@ namespace Valdatix.Companion.BlazorLibrary.Dialogs
                                         __builder6.AddAttribute(31, "ValueExpression", (System.Linq.Expressions.Expression<System.Func<System.String>>)(() => ImportFileSettings.Separator));
                                         __builder6.CloseComponent();
                                     }
-                                    else if (FileFormat == FileFormat.Spreadsheet)
+                                    else if (FileFormat == FileFormat.Excel)
                                     {
                                         __builder6.OpenComponent<MatBlazor.MatSelect<string>>(32);
                                         __builder6.AddAttribute(33, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Strings.ImportSubjectsView_Options_Label_Sheets));
@@ -380,6 +380,36 @@ namespace Valdatix.Companion.BlazorLibrary.Dialogs
                 }));
                 __builder2.CloseComponent();
             }));
+            __builder.CloseComponent();
+        }
+    }
+}
+
+namespace __Blazor.Valdatix.Companion.BlazorLibrary.Dialogs.ImportSubjectsDialog
+{
+    internal static class TypeInference
+    {
+        public static void CreateMatNumericUpDownField_0<T>(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, T __arg0, int __seq1, T __arg1, int __seq2, string __arg2, int __seq3, string __arg3, int __seq4, T __arg4, int __seq5, Microsoft.AspNetCore.Components.EventCallback<T> __arg5, int __seq6, System.Linq.Expressions.Expression<System.Func<T>> __arg6)
+        {
+            __builder.OpenComponent<global::MatBlazor.MatNumericUpDownField<T>>(seq);
+            __builder.AddAttribute(__seq0, "Minimum", __arg0);
+            __builder.AddAttribute(__seq1, "Maximum", __arg1);
+            __builder.AddAttribute(__seq2, "Label", __arg2);
+            __builder.AddAttribute(__seq3, "Style", __arg3);
+            __builder.AddAttribute(__seq4, "Value", __arg4);
+            __builder.AddAttribute(__seq5, "ValueChanged", __arg5);
+            __builder.AddAttribute(__seq6, "ValueExpression", __arg6);
+            __builder.CloseComponent();
+        }
+
+        public static void CreateMatTable_1<TableItem>(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder, int seq, int __seq0, System.Collections.Generic.IEnumerable<TableItem> __arg0, int __seq1, string __arg1, int __seq2, bool __arg2, int __seq3, Microsoft.AspNetCore.Components.RenderFragment __arg3, int __seq4, Microsoft.AspNetCore.Components.RenderFragment<TableItem> __arg4)
+        {
+            __builder.OpenComponent<global::MatBlazor.MatTable<TableItem>>(seq);
+            __builder.AddAttribute(__seq0, "Items", __arg0);
+            __builder.AddAttribute(__seq1, "class", __arg1);
+            __builder.AddAttribute(__seq2, "ShowPaging", __arg2);
+            __builder.AddAttribute(__seq3, "MatTableHeader", __arg3);
+            __builder.AddAttribute(__seq4, "MatTableRow", __arg4);
             __builder.CloseComponent();
         }
     }

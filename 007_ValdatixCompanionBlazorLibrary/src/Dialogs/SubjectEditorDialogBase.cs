@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Components;
+using Valdatix.Companion.Declarations;
 using Valdatix.Companion.Declarations.Interfaces;
 using Valdatix.Companion.Declarations.Models;
 using Valdatix.Companion.Services;

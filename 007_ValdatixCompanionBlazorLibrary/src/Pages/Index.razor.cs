@@ -188,7 +188,7 @@ public partial class Index
     private async void DeleteSubject(Subject subject)
     {
         var result = await DialogService.AskAsync(Strings.MainView_DeleteSubject_Warning, DialogButton.OkCancel);
-        if (result != DialogResult.OK)
+        if (result != DialogResult.Ok)
         {
             return;
         }

@@ -1,6 +1,0 @@
-namespace Valdatix.Companion.BlazorLibrary.Dialogs;
-
-public partial class AboutDialog
-    : AboutDialogBase
-{
-}
