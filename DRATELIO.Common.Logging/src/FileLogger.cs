@@ -14,6 +14,9 @@ namespace DRATELIO.Common.Logging
         public FileLogger(string path)
         {
             Path = path;
+            var directory = System.IO.Path.GetDirectoryName(path);
+            if (!string.IsNullOrEmpty(directory))
+                Directory.CreateDirectory(directory);
         }
 
         public string Path { get; }
@@ -32,9 +35,6 @@ namespace DRATELIO.Common.Logging
 
             lock (m_lock)
             {
-                var directory = System.IO.Path.GetDirectoryName(Path);
-                if (!string.IsNullOrEmpty(directory))
-                    Directory.CreateDirectory(directory);
                 File.AppendAllText(Path, entry + Environment.NewLine);
             }
         }
